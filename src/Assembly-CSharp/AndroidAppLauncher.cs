@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+
+public class HideSlaphForAndroid : MonoBehaviour {
+	void Awake(){
+		DontDestroyOnLoad (this.gameObject);
+	}
+	// Use this for initialization
+	void Start () {
+		StartCoroutine (LoadSence ());
+	}
+
+	IEnumerator LoadSence(){
+		yield return null;
+		this.Invoke ("OnFinish",0.5f);
+	}
+
+	void OnFinish(){
+		if(  Application.platform  ==   RuntimePlatform.Android ) {
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			{
+				using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+				{
+					jo.Call ("HideSplash");
+				}
+			}
+		}
+		Destroy (this.gameObject);
+	}
+}

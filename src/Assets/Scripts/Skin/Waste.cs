@@ -1,0 +1,32 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Waste : MonoBehaviour
+{
+    private Transform cubeTransform;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (transform.childCount > 0)
+        {
+            for (int i = 0; i < (transform.childCount); i++)
+            {
+                StartCoroutine(DelectWaste(transform.GetChild(i).gameObject));
+            }
+        }
+    }
+
+    IEnumerator DelectWaste(GameObject waste)
+    {
+        yield return new WaitForSeconds(2f);
+        Destroy(waste);
+    }
+}
