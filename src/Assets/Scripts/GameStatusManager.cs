@@ -124,11 +124,11 @@ public class GameStatusManager : MonoBehaviour
 
         SDK_Manager.instance.ShowInsert();
 
-        // 切换UI渲染
-        UIManager.Instance.GameOverStatus();
-
         // 设置最高分
         ScoreManager.Instance.SetHighestScore();
+
+        // 切换UI渲染
+        UIManager.Instance.GameOverStatus();
 
         // 增加游戏次数
         ScoreManager.Instance.IncreaseGameNumber();
