@@ -184,14 +184,11 @@ public class Game
 		return $"at {o.transform.position} size {o.transform.lossyScale} {m.color}" + (m.mainTexture ? " texture " + m.mainTexture.name : "");
 	}
 
-	static bool Visible(GameObject o) =>
-		o.activeInHierarchy && Engine.Ancestors(o).All(a => a.GetComponent<CanvasGroup>() is not CanvasGroup g || g.alpha > 0);
-
 	public void Show()
 	{
 		ScoreManager score = ScoreManager.Instance;
 		Console.WriteLine($"state {GameStatusManager.Instance.gameState}, score {score.score}, best {score.GetHighestScore()}, undos {score.GetReturnStep()}");
-		foreach (GameObject o in named.Values.Where(o => o && o.transform is RectTransform && Visible(o)))
+		foreach (GameObject o in named.Values.Where(o => o && o.transform is RectTransform && EventSystem.IsReachable(o)))
 		{
 			string text = o.GetComponent<Text>()?.text is string t ? $" \"{t}\"" : "";
 			string toggle = o.GetComponent<Toggle>() is Toggle g ? (g.isOn ? " [x]" : " [ ]") : "";
