@@ -90,6 +90,7 @@ public class RuleTests : GameTest
 		for (int drop = 0; drop < 3; drop++) DropAt(0);
 		Do("tap Undo", "tap Undo");
 		Assert.Equal(1, Blocks);
+		Assert.Equal(1, Score);
 		Assert.False(Shown("Undo"));
 		Do("key Escape", "tap Play", "wait 0.1");
 		Assert.True(Shown("Undo"));

@@ -26,7 +26,7 @@ public class Player : MonoBehaviour {
 
     AudioSource[] Sounds;                   //scritp 组件的音效
     public Transform addPoint;
-    private int addNumber;                  //增加的分数
+    private Stack<int> addNumber = new Stack<int> (); //每步增加的分数
 
 
     private bool isResetStep;               //是否重置步骤
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour {
 						addText.GetComponent<TextMesh> ().fontSize = 60;
 						addText.GetComponent<TextMesh> ().color = Color.white;
 						ScoreManager.Instance.score += perfect;
-						addNumber = perfect;
+						addNumber.Push (perfect);
 						addText.GetComponent<Transform> ().position = new Vector3 (addPoint.position.x, transform.position.y, addPoint.position.z);
 						addText.GetComponent<TextMesh> ().text = "+" + perfect;
 						Destroy (addText, 0.2f);
@@ -164,7 +164,7 @@ public class Player : MonoBehaviour {
 						addText.GetComponent<TextMesh> ().fontSize = 60;
 						addText.GetComponent<TextMesh> ().color = Color.white;
 						ScoreManager.Instance.score += 1;
-						addNumber = 1;
+						addNumber.Push (1);
 						addText.GetComponent<Transform> ().position = new Vector3 (addPoint.position.x, transform.position.y, addPoint.position.z);
 						addText.GetComponent<TextMesh> ().text = "+" + 1;
 						Destroy (addText, 0.2f);
@@ -316,6 +316,7 @@ public class Player : MonoBehaviour {
 		perfect = 0;
 		deviation = 0.15f;
 		ScoreManager.Instance.score = 0;
+		addNumber.Clear ();
 		ScoreManager.Instance.stepNumber = 0;
 		GetComponent<Renderer> ().material.color = Cubes.GetComponent<Renderer> ().material.color;
 		GetComponent<Renderer> ().material.mainTexture = Cubes.GetComponent<Renderer> ().material.mainTexture;
@@ -350,7 +351,7 @@ public class Player : MonoBehaviour {
 		isBorder = true;
 		transform.position -= new Vector3 (0, 0.5f, 0);
 		transform.position += direction * -border;
-		ScoreManager.Instance.score -= addNumber;
+		ScoreManager.Instance.score -= addNumber.Pop ();
 		ScoreManager.Instance.stepNumber--;
 		isResetStep = false;
 	}
