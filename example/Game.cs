@@ -152,7 +152,7 @@ public class Game
 		camera.GetComponent<CameraManager>().Player = player;
 		managers.GetComponent<GameStatusManager>().player = player;
 		(managers.GetComponent<ColorManager>().player, managers.GetComponent<ColorManager>().cubes) = (player, cubes);
-		Make("Splash", null, typeof(HideSlaphForAndroid));
+		Make("Splash", null, typeof(HideSplashForAndroid));
 	}
 
 	// One typed command; unknown commands and names are reported and skipped.
