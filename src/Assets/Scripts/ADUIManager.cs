@@ -25,7 +25,7 @@ public class ADUIManager : MonoBehaviour
                 if (results.Count == 0 || results[0].gameObject.tag != "ADButton")
                 {
                     canClick = false;
-                    StartCoroutine(PlayADGetRevivalCoins2());
+                    StartCoroutine(ShowADButtonOne());
                 }
             }
         }
@@ -35,7 +35,7 @@ public class ADUIManager : MonoBehaviour
     {
         if (canClick)
         {
-            StartCoroutine(PlayADGetRevivalCoins());
+            StartCoroutine(ShowADButtonTwo());
         }
     }
 
@@ -46,12 +46,12 @@ public class ADUIManager : MonoBehaviour
             canClick = false;
             SDK_Manager.instance.ShowVideoStatic();
             ScoreManager.Instance.IncreaseReturnStep(2);
-            StartCoroutine(PlayADGetRevivalCoins2());
+            StartCoroutine(ShowADButtonOne());
             TimeManager.instance.SetIsShowADButton(0);
         }
     }
 
-    IEnumerator PlayADGetRevivalCoins()
+    IEnumerator ShowADButtonTwo()
     {
         canClick = false;
 
@@ -62,8 +62,8 @@ public class ADUIManager : MonoBehaviour
 
         while (adRectTransform.anchoredPosition3D.x != targetX)
         {
-            float scale = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, targetX, smoothing * Time.deltaTime);
-            adRectTransform.anchoredPosition3D = new Vector3(scale, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
+            float positionX = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, targetX, smoothing * Time.deltaTime);
+            adRectTransform.anchoredPosition3D = new Vector3(positionX, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
             if (Mathf.Abs(adRectTransform.anchoredPosition3D.x - targetX) < 0.01f)
             {
                 adRectTransform.anchoredPosition3D = new Vector3(targetX, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
@@ -74,8 +74,8 @@ public class ADUIManager : MonoBehaviour
         ADButtonOne.SetActive(false);
         while (adRectTransform.anchoredPosition3D.x != firstPosition)
         {
-            float scale = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, firstPosition, smoothing * Time.deltaTime);
-            adRectTransform.anchoredPosition3D = new Vector3(scale, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
+            float positionX = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, firstPosition, smoothing * Time.deltaTime);
+            adRectTransform.anchoredPosition3D = new Vector3(positionX, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
             if (Mathf.Abs(adRectTransform.anchoredPosition3D.x - firstPosition) < 1)
             {
                 adRectTransform.anchoredPosition3D = new Vector3(firstPosition, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
@@ -88,7 +88,7 @@ public class ADUIManager : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator PlayADGetRevivalCoins2()
+    IEnumerator ShowADButtonOne()
     {
         RectTransform adRectTransform = ADButtonTwo.GetComponent<RectTransform>();
         float targetX = -260;
@@ -97,8 +97,8 @@ public class ADUIManager : MonoBehaviour
 
         while (adRectTransform.anchoredPosition3D.x != targetX)
         {
-            float scale = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, targetX, smoothing * Time.deltaTime);
-            adRectTransform.anchoredPosition3D = new Vector3(scale, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
+            float positionX = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, targetX, smoothing * Time.deltaTime);
+            adRectTransform.anchoredPosition3D = new Vector3(positionX, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
             if (Mathf.Abs(adRectTransform.anchoredPosition3D.x - targetX) < 0.01f)
             {
                 adRectTransform.anchoredPosition3D = new Vector3(targetX, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
@@ -109,8 +109,8 @@ public class ADUIManager : MonoBehaviour
         ADButtonTwo.SetActive(false);
         while (adRectTransform.anchoredPosition3D.x != firstPosition)
         {
-            float scale = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, firstPosition, smoothing * Time.deltaTime);
-            adRectTransform.anchoredPosition3D = new Vector3(scale, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
+            float positionX = Mathf.Lerp(adRectTransform.anchoredPosition3D.x, firstPosition, smoothing * Time.deltaTime);
+            adRectTransform.anchoredPosition3D = new Vector3(positionX, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
             if (Mathf.Abs(adRectTransform.anchoredPosition3D.x - firstPosition) < 1)
             {
                 adRectTransform.anchoredPosition3D = new Vector3(firstPosition, adRectTransform.anchoredPosition3D.y, adRectTransform.anchoredPosition3D.z);
