@@ -8,9 +8,9 @@ public class TimeManager : MonoBehaviour
     private int continueLoginDays; //连续登录天数
     private int isShowADButton; //是否显示广告按钮
 
-    private string dateTimeDataPlayerPreabsKey = "DATETIMEDATA"; //用于储存日期信息
+    private string dateTimeDataPlayerPrefsKey = "DATETIMEDATA"; //用于储存日期信息
     private string continueLoginDaysPlayerPrefsKey = "CONTINUELOGINDAYS"; //用作储存连续登录天数
-    private string isShowADButtonPlayerPrefabsKey = "ISSHOWADBUTTON"; //用于储存是否显示广告按钮
+    private string isShowADButtonPlayerPrefsKey = "ISSHOWADBUTTON"; //用于储存是否显示广告按钮
 
     private void Awake()
     {
@@ -44,14 +44,14 @@ public class TimeManager : MonoBehaviour
 
     private void SaveDateTimeData()
     {
-        PlayerPrefs.SetInt(dateTimeDataPlayerPreabsKey, dateTimeData);
+        PlayerPrefs.SetInt(dateTimeDataPlayerPrefsKey, dateTimeData);
     }
 
     private void LoadDateTimeData()
     {
-        if (PlayerPrefs.HasKey(dateTimeDataPlayerPreabsKey))
+        if (PlayerPrefs.HasKey(dateTimeDataPlayerPrefsKey))
         {
-            dateTimeData = PlayerPrefs.GetInt(dateTimeDataPlayerPreabsKey);
+            dateTimeData = PlayerPrefs.GetInt(dateTimeDataPlayerPrefsKey);
         }
         else
         {
@@ -80,9 +80,9 @@ public class TimeManager : MonoBehaviour
 
     private void LoadADButtonIsShow()
     {
-        if (PlayerPrefs.HasKey(isShowADButtonPlayerPrefabsKey))
+        if (PlayerPrefs.HasKey(isShowADButtonPlayerPrefsKey))
         {
-            isShowADButton = PlayerPrefs.GetInt(isShowADButtonPlayerPrefabsKey);
+            isShowADButton = PlayerPrefs.GetInt(isShowADButtonPlayerPrefsKey);
         }
         else
         {
@@ -92,7 +92,7 @@ public class TimeManager : MonoBehaviour
 
     private void SaveADButtonIsShow()
     {
-        PlayerPrefs.SetInt(isShowADButtonPlayerPrefabsKey, isShowADButton);
+        PlayerPrefs.SetInt(isShowADButtonPlayerPrefsKey, isShowADButton);
     }
 
     public void SetIsShowADButton(int value)

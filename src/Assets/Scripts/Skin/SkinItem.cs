@@ -23,7 +23,7 @@ public class SkinItem : MonoBehaviour, IPointerClickHandler
     public int condition;
     private bool isUnlock;
     private int useSkinID;
-    private string skinPlayerPrefbsKey = "USESKIN";
+    private string skinPlayerPrefsKey = "USESKIN";
 
     // Use this for initialization
     void Start()
@@ -48,9 +48,9 @@ public class SkinItem : MonoBehaviour, IPointerClickHandler
     private void GetUseSkin()
     {
         //获取当前皮肤的ID
-        if (PlayerPrefs.HasKey(skinPlayerPrefbsKey))
+        if (PlayerPrefs.HasKey(skinPlayerPrefsKey))
         {
-            useSkinID = PlayerPrefs.GetInt(skinPlayerPrefbsKey);
+            useSkinID = PlayerPrefs.GetInt(skinPlayerPrefsKey);
         }
         else
         {
