@@ -17,14 +17,14 @@ public class Waste : MonoBehaviour
     {
         if (transform.childCount > 0)
         {
-            for (int i = 0; i < (transform.childCount); i++)
+            for (int i = 0; i < transform.childCount; i++)
             {
-                StartCoroutine(DelectWaste(transform.GetChild(i).gameObject));
+                StartCoroutine(DeleteWaste(transform.GetChild(i).gameObject));
             }
         }
     }
 
-    IEnumerator DelectWaste(GameObject waste)
+    IEnumerator DeleteWaste(GameObject waste)
     {
         yield return new WaitForSeconds(2f);
         Destroy(waste);
