@@ -10,9 +10,9 @@ public class ColorManager : MonoBehaviour
 
     private Color playerColor;
     private float[] rgb;
-    int rzf;
-    int gzf;
-    int bzf;
+    int rSign;
+    int gSign;
+    int bSign;
 
     private void Awake()
     {
@@ -24,9 +24,9 @@ public class ColorManager : MonoBehaviour
     void Start()
     {
         InitColor();
-        rzf = 1;
-        gzf = 1;
-        bzf = 1;
+        rSign = 1;
+        gSign = 1;
+        bSign = 1;
     }
 
     /// <summary>
@@ -48,19 +48,19 @@ public class ColorManager : MonoBehaviour
     {
         if (rgb[0] < 0 || rgb[0] > 255)
         {
-            rzf = -rzf;
+            rSign = -rSign;
         }
         if (rgb[1] < 0 || rgb[1] > 255)
         {
-            gzf = -gzf;
+            gSign = -gSign;
         }
         if (rgb[2] < 0 || rgb[2] > 255)
         {
-            bzf = -bzf;
+            bSign = -bSign;
         }
-        rgb[0] += (20) * rzf;
-        rgb[1] += (5) * gzf;
-        rgb[2] += (10) * bzf;
+        rgb[0] += 20 * rSign;
+        rgb[1] += 5 * gSign;
+        rgb[2] += 10 * bSign;
 
         player.GetComponent<Renderer>().material.color = new Color(rgb[0] / 255, rgb[1] / 255, rgb[2] / 255);
     }
