@@ -85,7 +85,6 @@ public class GameStatusManager : MonoBehaviour
     public void SetGame()
     {
         UIManager.Instance.SetFade();
-        gameState = GameState.GAME;
         // 切换为游戏状态
         gameState = GameState.GAME;
         returnNumber = 2;
